@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace AttribHideUnHide
+{
+    public partial class App : Application
+    {
+    }
+}
