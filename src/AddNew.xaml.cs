@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 
 namespace AttribHideUnHide
@@ -137,15 +138,15 @@ namespace AttribHideUnHide
             }
         }
         /// <summary>
-        /// Runs on every keystroke. The path is added as soon as the typed text names an existing
-        /// folder or file, even before typing is finished.
+        /// Enter adds the typed or pasted path once it names an existing folder or file, so a
+        /// prefix such as a drive is not added while typing.
         /// </summary>
-        private void txtPath_TextChanged(object sender, TextChangedEventArgs e)
+        private void txtPath_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
                 string stringPath = txtPath.Text;
-                if(stringPath.Length > 0)
+                if(e.Key == Key.Enter && stringPath.Length > 0)
                 {
                     if(System.IO.Directory.Exists(stringPath))
                         AddtoXml(stringPath);
