@@ -93,22 +93,26 @@ namespace AttribHideUnHide
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 {
                     string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
-                    // Every dropped item is added, whether it is a file or a folder.
+                    // Every dropped item is added, whether it is a file or a folder; one Summary
+                    // then opens for all of them.
                     foreach (string file in files)
                     {
                         if (System.IO.Directory.Exists(file))
                         {
                             // File is a folder
                             MessageBox.Show("Folder Dropped: " + file);
-                            AddtoXml(file);
+                            clsShared.AddtoXml(file);
                         }
                         else
                         {
                             // File is a regular file
                             MessageBox.Show("File Dropped: " + file);
-                            AddtoXml(file);
+                            clsShared.AddtoXml(file);
                         }
                     }
+                    var objSummary = new Summary();
+                        objSummary.Show();
+                        this.Close();
                 }
                 e.Handled = true;
             }
