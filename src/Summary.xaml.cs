@@ -62,8 +62,8 @@ namespace AttribHideUnHide
                 // +s +h sets the system and hidden attributes; the path is quoted so spaces in it
                 // survive.
                 string arguments = $"+s +h \"{stringPath}\"";
-                // HideUnHide handles its own errors and does not wait for attrib. The Hidden
-                // status is saved whatever attrib does.
+                // HideUnHide handles its own errors and waits for attrib. The Hidden status is
+                // saved whatever attrib does.
                 HideUnHide(arguments);
                 
                 objDataSet.WriteXml("pathDetails.xml",XmlWriteMode.WriteSchema);
@@ -103,7 +103,8 @@ namespace AttribHideUnHide
         }
         /// <summary>
         /// UseShellExecute must be false for standard output to be redirected, and CreateNoWindow
-        /// keeps the console out of sight. The process is started and left to run.
+        /// keeps the console out of sight. The output is read to its end, which waits for attrib,
+        /// and the process is then disposed.
         /// </summary>
         private void HideUnHide(string stringArgument)
         {
@@ -117,7 +118,8 @@ namespace AttribHideUnHide
                     UseShellExecute = false,
                     CreateNoWindow = true
                 };
-                Process.Start(processInfo);
+                using (Process process = Process.Start(processInfo))
+                    process.StandardOutput.ReadToEnd();
             }
             catch (Exception ex)
             {
