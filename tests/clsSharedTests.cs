@@ -49,7 +49,8 @@ namespace AttribHideUnHide.Tests
             Assert.Empty(objDataSet.Tables[0].Rows);
             Assert.True(objDataSet.Tables[0].Columns.Contains("password"));
 
-            // Summary reads the id with "as int?" and finds the row with "id = '{0}'".
+            // Summary reads the id with "as int?" and finds the row with "id = '{0}'". Rows are
+            // added as clsShared.AddtoXml adds them, since it references MessageBox, which Mono lacks.
             DataRow objDrow = objDataSet.Tables[1].NewRow();
             objDrow["path"] = "first";
             objDataSet.Tables[1].Rows.Add(objDrow);
