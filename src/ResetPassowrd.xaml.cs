@@ -34,8 +34,8 @@ namespace AttribHideUnHide
                         objDrow["modified_on"] = clsShared.GetCurrentDateTime();
                     objDataSet.WriteXml("pathDetails.xml", XmlWriteMode.WriteSchema);    
                     
-                    var objSummary = new Login();
-                        objSummary.Show();
+                    var objLogin = new Login();
+                        objLogin.Show();
                         this.Close();
                 }
             }

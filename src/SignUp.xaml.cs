@@ -40,8 +40,8 @@ namespace AttribHideUnHide
                     
                     // Opens the login window so the new password is entered before the list is
                     // shown.
-                    var objSummary = new Login();
-                        objSummary.Show();
+                    var objLogin = new Login();
+                        objLogin.Show();
                         this.Close();
                 }
             }

@@ -32,12 +32,12 @@ namespace AttribHideUnHide
                 clsShared.HandleException(ex);
             }
         }
-        private void btnRestPasswprd_Click(object sender, RoutedEventArgs e)
+        private void btnResetPassword_Click(object sender, RoutedEventArgs e)
         {
             try
             {
-                var objResset = new ResetPassowrd();
-                    objResset.Show();
+                var objResetPassowrd = new ResetPassowrd();
+                    objResetPassowrd.Show();
                     this.Close();
             }
             catch (Exception ex)
@@ -176,8 +176,8 @@ namespace AttribHideUnHide
                 // list.
                 if(foundRows[0]["current_status"].ToString().ToUpper() == "HIDDEN")
                 {
-                    var result2 = MessageBox.Show("The selected path is currently HIDDEN. If you tyry to delete that the content also deleted, Are you sure you want to delete it?", "Confirm Delete", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-                    if (result2 != MessageBoxResult.Yes)
+                    var result = MessageBox.Show("The selected path is currently HIDDEN. If you tyry to delete that the content also deleted, Are you sure you want to delete it?", "Confirm Delete", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+                    if (result != MessageBoxResult.Yes)
                         {
                             return;
                         }
