@@ -49,8 +49,7 @@ namespace AttribHideUnHide
         {
             try
             {
-                var objDataSet = new System.Data.DataSet();
-                objDataSet = clsShared.GetPathDetails();
+                var objDataSet = clsShared.GetPathDetails();
                 
                 Button btn = sender as Button;
                 // The id comes from each row's CommandParameter binding.
@@ -58,7 +57,7 @@ namespace AttribHideUnHide
                 int? nullableInt = id as int?;
                 var foundRow = objDataSet.Tables[1].Select(string.Format("id = '{0}'", nullableInt));
                 foundRow[0]["current_status"] = "Hidden";
-                string stringPath = (foundRow[0]["path"].ToString());
+                string stringPath = foundRow[0]["path"].ToString();
                 // +s +h sets the system and hidden attributes; the path is quoted so spaces in it
                 // survive.
                 string arguments = $"+s +h \"{stringPath}\"";
@@ -79,15 +78,14 @@ namespace AttribHideUnHide
         {
             try
             {
-                var objDataSet = new System.Data.DataSet();
-                objDataSet = clsShared.GetPathDetails();
+                var objDataSet = clsShared.GetPathDetails();
                 
                 Button btn = sender as Button;
                 var id = btn?.CommandParameter;
                 int? nullableInt = id as int?;
                 var foundRow = objDataSet.Tables[1].Select(string.Format("id = '{0}'", nullableInt));
                 foundRow[0]["current_status"] = "Visible";
-                string stringPath = (foundRow[0]["path"].ToString());
+                string stringPath = foundRow[0]["path"].ToString();
                 // -s -h clears both attributes, undoing Hide.
                 string arguments = $"-s -h \"{stringPath}\"";
                 HideUnHide(arguments);
@@ -130,14 +128,13 @@ namespace AttribHideUnHide
         {
             try
             {
-                var objDataSet = new System.Data.DataSet();
-                objDataSet = clsShared.GetPathDetails();
+                var objDataSet = clsShared.GetPathDetails();
                 
                 Button btn = sender as Button;
                 var id = btn?.CommandParameter;
                 int? nullableInt = id as int?;
                 var foundRow = objDataSet.Tables[1].Select(string.Format("id = '{0}'", nullableInt));
-                string stringPath = (foundRow[0]["path"].ToString());
+                string stringPath = foundRow[0]["path"].ToString();
                 // Process.Start with a bare path goes through the shell on .NET Framework. Files
                 // open in their associated program and folders open in Explorer. When no row
                 // matches, foundRow[0] throws and the catch reports it.
@@ -152,8 +149,7 @@ namespace AttribHideUnHide
         {
             try
             {
-                var objDataSet = new System.Data.DataSet();
-                objDataSet = clsShared.GetPathDetails();
+                var objDataSet = clsShared.GetPathDetails();
                 
                 Button btn = sender as Button;
                 var id = btn?.CommandParameter;
@@ -227,7 +223,7 @@ namespace AttribHideUnHide
             try
             {
                 // Back to the border colour and thickness set in the XAML.
-                myDataGrid.BorderBrush = (Brush)new BrushConverter().ConvertFrom("#0078D4"); ; 
+                myDataGrid.BorderBrush = (Brush)new BrushConverter().ConvertFrom("#0078D4");
                 myDataGrid.BorderThickness = new Thickness(1); 
                 myDataGrid.Background = Brushes.LightGray;
             }
@@ -241,7 +237,7 @@ namespace AttribHideUnHide
             try
             {
                 // Drop ends the drag without DragLeave, so the idle look is restored here too.
-                myDataGrid.BorderBrush = (Brush)new BrushConverter().ConvertFrom("#0078D4"); ; 
+                myDataGrid.BorderBrush = (Brush)new BrushConverter().ConvertFrom("#0078D4");
                 myDataGrid.BorderThickness = new Thickness(1); 
                 myDataGrid.Background = Brushes.LightGray;
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))

@@ -39,7 +39,7 @@ namespace AttribHideUnHide
                 string stringPathDetails = "pathDetails.xml";
                 DataSet objDataSet = new DataSet();
 
-                if(File.Exists("pathDetails.xml"))
+                if(File.Exists(stringPathDetails))
                 {
                     // The file is always written with its schema, so reading it back restores the
                     // column types and the auto-increment id.
@@ -81,9 +81,7 @@ namespace AttribHideUnHide
             /// </summary>
             public static string GetCurrentDateTime()
             {
-                string date;
-                date = DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss tt").ToUpper();
-                return date;
+                return DateTime.Now.ToString("dd-MM-yyyy hh:mm:ss tt").ToUpper();
             }
             
             
@@ -155,8 +153,7 @@ namespace AttribHideUnHide
             /// </summary>
             public static void AddtoXml(string stringPath)
             {
-                DataSet objDataSet = new DataSet();
-                objDataSet = GetPathDetails();
+                DataSet objDataSet = GetPathDetails();
                 // Single quotes are doubled so a path containing one stays a valid filter literal;
                 // a null path filters on an empty string.
                 if(objDataSet.Tables[1].Select("path = '"+stringPath?.Replace("'", "''")+"'").Length == 0)
